@@ -102,6 +102,8 @@ namespace RinexTool
 			}
         }
 
+        public string RowsBinaryFile { get; private set; }
+
         /// <summary>
         /// Rebuilds every row from scratch, so calling it again after the format choice or the
         /// loaded input changes leaves no stale rows.
@@ -109,6 +111,7 @@ namespace RinexTool
         public void AddRowsToPropertyControl()
         {
             propertiesControlView1.Rows.Clear();
+            RowsBinaryFile = db.BinaryFile;
 
             // Every version-dependent branch below keys off this one flag; ConvertToRINEX2 false
             // means the version 3 layout.
