@@ -100,6 +100,8 @@ namespace RinexTool
 			{
 				summaryFormView.Close();
 			}
+            // Disposing unsubscribes its presenter from the database's conversion events.
+            summaryFormView.Dispose();
         }
 
         public string RowsBinaryFile { get; private set; }
@@ -380,8 +382,8 @@ namespace RinexTool
                 // letter, 'n' for navigation and 'o' for observation. For input C:\d\site.bin in
                 // 2024 this gives C:\d\site.24n. The year comes from the current clock, not the
                 // data, and 2005 gives "5", not "05".
-                db.NavFile = fi.Directory.FullName + "\\" + Path.GetFileNameWithoutExtension(fi.FullName) + "." + (DateTime.Now.Year % 100).ToString(CultureInfo.InvariantCulture) + "n";
-                db.ObsFile = fi.Directory.FullName + "\\" + Path.GetFileNameWithoutExtension(fi.FullName) + "." + (DateTime.Now.Year % 100).ToString(CultureInfo.InvariantCulture) + "o";
+                db.NavFile = fi.Directory.FullName + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(fi.FullName) + "." + (DateTime.Now.Year % 100).ToString(CultureInfo.InvariantCulture) + "n";
+                db.ObsFile = fi.Directory.FullName + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(fi.FullName) + "." + (DateTime.Now.Year % 100).ToString(CultureInfo.InvariantCulture) + "o";
             }
            
             propertiesControlView1.Bind();

@@ -217,9 +217,9 @@ namespace RinexTool
 
         public void ShowConfigControlView()
         {
-            // The config control is created once and then reused, so the CloseButtonClick handler
-            // is attached only once no matter how often this is called.
-            if (this.configControl == null)
+            // The config control is reused while its tab is open, and made anew once closing the tab
+            // has disposed it, so its handlers are attached once for each control.
+            if (this.configControl == null || this.configControl.IsDisposed)
             {
                 this.configControl = new ConfigControlView();
                 this.configControl.Name = "Configuration";
@@ -227,13 +227,11 @@ namespace RinexTool
                 this.configControl.Dock = System.Windows.Forms.DockStyle.Fill;
                 this.configControl.Visible = true;
                 this.configControl.CloseButtonClick += new EventHandler(configControl1_CloseButtonClick);
+                this.configControl.Disposed += new EventHandler(configControl1_Disposed);
             }            
-            // Rebinding runs on every call, including the first, so a reused control shows the
-            // current data.
-            configControl.propertiesControlView1_Bind();
 
             // One TabPage instance is kept and reused, just like the config control.
-            if (this.tabPage == null)
+            if (this.tabPage == null || this.tabPage.IsDisposed)
             {
                 this.tabPage = new System.Windows.Forms.TabPage();
             }
@@ -255,6 +253,9 @@ namespace RinexTool
                 configControl.AddRowsToPropertyControl();
                 this.tabControl1.Refresh();
             }
+            // Rebinding runs on every call, including the first, after the rows are rebuilt, so a
+            // reused control shows the current data.
+            configControl.propertiesControlView1_Bind();
         }
 
 
@@ -286,6 +287,9 @@ namespace RinexTool
             // This needs at least one tab page; with none, SelectedIndex is -1 and the indexer
             // throws. Save is turned off before the page is disposed.
             this.saveMenuItemEnabled = false;
+            // Focus leaves the page first: under Mono, removing the page that holds the focused
+            // control moves the focus to the tab control, which then reads a tab that is gone.
+            this.ActiveControl = this.tabControl1;
             this.tabControl1.TabPages[tabControl1.SelectedIndex].Dispose();
         }
 

@@ -111,6 +111,7 @@ namespace RinexTool.Tests
             view.propertiesControlView1_Bind();
             PropertiesControlView grid = view.propertiesControlView1;
             string year = (DateTime.Now.Year % 100).ToString();
+            Assert.Equal(Path.Combine(Path.GetDirectoryName(input), "edit." + year + "o"), db.ObsFile);
 
             db.ObsFile = "/chosen.obs";
             grid.BeginEdit(0, 1);
@@ -125,7 +126,7 @@ namespace RinexTool.Tests
             grid.activeEditor.Text = "SITE2";
             grid.EndEdit(true);
             Assert.Contains(grid.Rows, row => row.Name == "L1L2Mode");
-            Assert.EndsWith("other." + year + "n", db.NavFile);
+            Assert.Equal(Path.Combine(Path.GetDirectoryName(input), "other." + year + "n"), db.NavFile);
         }
     }
 }
