@@ -116,22 +116,30 @@ namespace RinexTool
 
         public bool ContainsBin65
         {
-            get { return logs.Any(log => log.MessageIds.Contains(65)); }
+            get { return Holds(65); }
         }
 
         public bool ContainsBin66
         {
-            get { return logs.Any(log => log.MessageIds.Contains(66)); }
+            get { return Holds(66); }
         }
 
         public bool ContainsBin76
         {
-            get { return logs.Any(log => log.MessageIds.Contains(76)); }
+            get { return Holds(76); }
         }
 
         public bool ContainsBin96
         {
-            get { return logs.Any(log => log.MessageIds.Contains(96)); }
+            get { return Holds(96); }
+        }
+
+        /// <summary>
+        /// Whether any of the binary files holds a message with this id.
+        /// </summary>
+        private bool Holds(int id)
+        {
+            return logs.Any(log => log.MessageIds.Contains(id));
         }
 
         /// <summary>
