@@ -72,9 +72,9 @@ namespace CustomControls
                 if (src != null && MemberName != "")
                 {
                     System.Reflection.PropertyInfo mypropInfo = src.GetType().GetProperty(MemberName);
-                    // Throws if the property does not exist on the runtime type or its value is
-                    // null.
-                    return mypropInfo.GetValue(src, null).ToString();
+                    // Throws if the property does not exist on the runtime type; a null value
+                    // shows as empty text.
+                    return Convert.ToString(mypropInfo.GetValue(src, null));
                 }
                 else
                 {

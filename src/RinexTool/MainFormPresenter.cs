@@ -211,6 +211,7 @@ namespace RinexTool
         {    
             AboutFormView aboutform = new AboutFormView();
             aboutform.ShowDialog();
+            aboutform.Dispose();
         }
     }
 }

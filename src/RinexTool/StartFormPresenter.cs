@@ -48,6 +48,7 @@ namespace RinexTool
             }
             else
                 view.FormDialogResult = DialogResult.Cancel;
+            myDlg.Dispose();
         }
     }
 }

@@ -28,6 +28,9 @@ namespace RinexTool.Tests
         [Fact]
         public void EditingACellWritesTheBoundPropertyAndRaisesDataChanged()
         {
+            // A bound property that holds null shows as an empty cell.
+            Assert.Equal("", Grid(new Station(), false).listView1.Items[0].SubItems[1].Text);
+
             Station station = new Station { Name = "OLD" };
             PropertiesControlView grid = Grid(station, false);
             int changes = 0;
