@@ -27,11 +27,9 @@ namespace RinexTool
         
         public ConfigControlView()
         {
-            IConfigControlView form = this;
-
             // The presenter is not stored here; it is kept alive only by whatever references it
             // takes to this view, such as event subscriptions.
-            new ConfigFormPresenter(form);
+            new ConfigFormPresenter(this);
 
             this.button3.Click += new EventHandler(this.button3_Click);
             this.buttonClose.Click += new EventHandler(buttonClose_Click);

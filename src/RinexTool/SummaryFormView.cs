@@ -18,10 +18,9 @@ namespace RinexTool
 
         public SummaryFormView()
         {
-            ISummaryFormView view = (ISummaryFormView)this;
             // The presenter is not stored here; it stays alive because it subscribes to this
             // view's events and to the RinexDB singleton.
-            SummaryFormPresenter presenter = new SummaryFormPresenter(view);
+            SummaryFormPresenter presenter = new SummaryFormPresenter(this);
             button1.Click += new System.EventHandler(button1_Click);
             buttonStop.Click += new System.EventHandler(buttonStop_Click);
             Disposed += SummaryFormView_Disposed;
